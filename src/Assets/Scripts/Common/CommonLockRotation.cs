@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class CommonLockRotation : MonoBehaviour {
+	
+	void FixedUpdate () {
+
+		transform.eulerAngles = Vector3.zero;
+
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class CommonTriggerSetSprite : MonoBehaviour {
+
+	public Sprite setTo;
+
+	public void Trigger () {
+
+		GetComponent<SpriteRenderer>().sprite = setTo;
+	}
+}

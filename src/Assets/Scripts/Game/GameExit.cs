@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class GameExit : MonoBehaviour {
+	
+	public void Trigger () {
+
+		Debug.Log ("EXITING");
+		Application.Quit();
+	}
+}

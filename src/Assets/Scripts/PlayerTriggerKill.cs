@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class PlayerTriggerKill : MonoBehaviour {
+
+	public void Trigger()
+	{
+		PlayerController.Instance().KillPlayer();
+	}
+}

@@ -1,0 +1,24 @@
+using UnityEngine;
+
+public class WeaponRocket : MonoBehaviour {
+
+	public Transform spawnExplosion;
+	public MonoBehaviour [] triggerOnExplosion;
+
+	void OnCollisionEnter2D(Collision2D col)
+	{
+		if (col.transform.tag != "Player") {
+						Transform explosion = Instantiate (spawnExplosion, transform.position, Quaternion.identity) as Transform;
+
+						foreach (MonoBehaviour scr in triggerOnExplosion) {
+				scr.StartCoroutine ("Trigger");
+						}
+						Destroy (gameObject);
+				}
+	}
+
+	void FixedUpdate()
+	{
+		transform.Translate (transform.right * 5.0f * Time.deltaTime);
+	}
+}
