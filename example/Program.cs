@@ -15,13 +15,7 @@ public static class Example {
 		PlayerPrefs.path = Path.Combine(Path.GetTempPath(), "blood-example-prefs.txt");
 		Start();
 
-		//the player points the mouse at what is left to destroy and holds the left button
-		Input.SetMouseButton(0, true);
-		while (PlayerController.Instance().playerActive && Time.time < 30) {
-			Aim();
-			Host.Frame();
-		}
-		Input.SetMouseButton(0, false);
+		Play();
 		Host.Run(1);
 
 		PlayerController player = PlayerController.Instance();
@@ -44,6 +38,17 @@ public static class Example {
 		Host.Frame();
 		Application.LoadLevel(Level);
 		Host.Frame();
+	}
+
+	//the player points the mouse at what is left to destroy and holds the left button, until the level is over
+	public static void Play () {
+
+		Input.SetMouseButton(0, true);
+		while (PlayerController.Instance().playerActive && Time.time < 30) {
+			Aim();
+			Host.Frame();
+		}
+		Input.SetMouseButton(0, false);
 	}
 
 	public static void Aim () {

@@ -22,11 +22,21 @@ public abstract class Scene {
 	}
 
 	//a menu button: a collider that MenuClickTrigger answers, triggering the script T on it
-	protected static T Button<T> (string name, float x, float y) where T : MonoBehaviour, new() {
-		GameObject b = Make(name, x, y);
+	protected static T Button<T> (string name, float x, float y, Transform parent = null) where T : MonoBehaviour, new() {
+		GameObject b = Make(name, x, y, parent);
 		b.AddComponent<Collider2D>();
 		T script = b.AddComponent<T>();
 		b.AddComponent<MenuClickTrigger>().trigger = new MonoBehaviour[] { script };
+		return script;
+	}
+
+	//a pickup or a trap: touching the player triggers the script T on it
+	protected static T Pickup<T> (string name, float x, float y) where T : MonoBehaviour, new() {
+		GameObject p = Make(name, x, y);
+		p.AddComponent<Collider2D>();
+		EnvironmentHit hit = p.AddComponent<EnvironmentHit>();
+		T script = p.AddComponent<T>();
+		hit.triggerOnPlayerCollision = new MonoBehaviour[] { script };
 		return script;
 	}
 
