@@ -29,7 +29,7 @@ public static class Example {
 		Console.WriteLine("saved: LEVEL_COMPLETE_" + Level + "=" + PlayerPrefs.GetInt("LEVEL_COMPLETE_" + Level) + ", LEVEL_RECORD_" + Level + "=" + PlayerPrefs.GetInt("LEVEL_RECORD_" + Level) + " (" + PlayerPrefs.path + ")");
 	}
 
-	//the menu scene starts GlobalController (the saved loadout is set there on the first run), then the level loads
+	//the menu scene starts GlobalController (the saved loadout is set there on the first run), then the level loads and starts
 	public static void Start () {
 
 		Host.Register("menu", BuildMenu);
@@ -37,6 +37,7 @@ public static class Example {
 		Host.Load("menu");
 		Host.Frame();
 		Application.LoadLevel(Level);
+		Host.Frame();
 		Host.Frame();
 	}
 
@@ -104,6 +105,7 @@ public static class Example {
 	static void BuildLevel () {
 
 		GameObject rig = Make("cameraRig", 0, 0);
+		rig.transform.position = new Vector3(0, 0, -10);
 		GameObject cam = Make("camera", 0, 0, rig.transform, "MainCamera");
 		PlayerCameraFollow follow = rig.AddComponent<PlayerCameraFollow>();
 		follow.cameraToScale = cam.AddComponent<Camera>();

@@ -19,6 +19,6 @@ public class WeaponRocket : MonoBehaviour {
 
 	void FixedUpdate()
 	{
-		transform.Translate (transform.right * 5.0f * Time.deltaTime);
+		transform.Translate (Vector3.right * 5.0f * Time.deltaTime);
 	}
 }
