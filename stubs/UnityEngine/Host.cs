@@ -17,7 +17,7 @@ namespace UnityEngine {
 		internal static string levelToLoad;
 		internal static readonly List<GameObject> destroyQueue = new List<GameObject>();
 		public static bool quitting;
-		public static int frameCount;
+		static int frameCount;
 
 		static readonly Dictionary<string, Action> levels = new Dictionary<string, Action>();
 		static readonly List<Routine> routines = new List<Routine>();
