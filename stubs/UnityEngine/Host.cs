@@ -23,6 +23,7 @@ namespace UnityEngine {
 		static readonly List<Routine> routines = new List<Routine>();
 		static HashSet<Tuple<Collider2D, Collider2D>> touching = new HashSet<Tuple<Collider2D, Collider2D>>();
 		static Collider2D hovered;
+		static readonly Dictionary<Tuple<Type, string>, MethodInfo> methods = new Dictionary<Tuple<Type, string>, MethodInfo>();
 
 		class Routine {
 			public MonoBehaviour owner;
@@ -140,7 +141,10 @@ namespace UnityEngine {
 
 		//messages are found by name, public or not
 		internal static object Call (MonoBehaviour mb, string name, object value = null) {
-			MethodInfo m = mb.GetType().GetMethods(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).FirstOrDefault(x => x.Name == name);
+			MethodInfo m;
+			Tuple<Type, string> key = Tuple.Create(mb.GetType(), name);
+			if (!methods.TryGetValue(key, out m))
+				methods[key] = m = key.Item1.GetMethods(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).FirstOrDefault(x => x.Name == name);
 			if (m == null)
 				return null;
 			return m.Invoke(mb, BindingFlags.DoNotWrapExceptions, null, m.GetParameters().Length == 0 ? null : new[] { value }, null);
