@@ -92,14 +92,20 @@ public static class Example {
 		fire.tracerTransform = tracer.transform;
 		fire.spray = 0;
 		fire.audioSource = gun.AddComponent<AudioSource>();
-		WeaponController wc = gun.AddComponent<WeaponController>();
-		wc.weaponIndex = 1;
-		wc.effects = new WeaponController.Effects();
-		wc.properties = new WeaponController.Properties { fireDelay = 0.1f };
-		wc.fireScript = fire;
 
 		GameObject global = Make("global", 0, 0);
-		global.AddComponent<GlobalController>().allWeapons = new[] { wc };
+		global.AddComponent<GlobalController>().allWeapons = new[] { Weapon(gun, 1, fire, 0.1f) };
+	}
+
+	//a weapon prefab's controller, firing through its fire script
+	public static WeaponController Weapon (GameObject prefab, int index, MonoBehaviour fire, float fireDelay) {
+
+		WeaponController wc = prefab.AddComponent<WeaponController>();
+		wc.weaponIndex = index;
+		wc.effects = new WeaponController.Effects();
+		wc.properties = new WeaponController.Properties { fireDelay = fireDelay };
+		wc.fireScript = fire;
+		return wc;
 	}
 
 	static void BuildLevel () {

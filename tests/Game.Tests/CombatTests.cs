@@ -120,13 +120,8 @@ public class CombatTests : Scene {
 		fire.projectile = rocket.transform;
 		fire.spawnSpot = spot.transform;
 		fire.audioSource = launcher.AddComponent<AudioSource>();
-		WeaponController wc = launcher.AddComponent<WeaponController>();
-		wc.weaponIndex = 2;
-		wc.effects = new WeaponController.Effects();
-		wc.properties = new WeaponController.Properties { fireDelay = 1 };
-		wc.fireScript = fire;
 
-		GlobalController.Instance().allWeapons = new[] { GlobalController.Instance().allWeapons[0], wc };
+		GlobalController.Instance().allWeapons = new[] { GlobalController.Instance().allWeapons[0], Example.Weapon(launcher, 2, fire, 1) };
 		PlayerPrefs.SetInt("WEAPON_INDEX_LEFTLEG", 2);
 		Application.LoadLevel(Example.Level);
 		Host.Frame();
