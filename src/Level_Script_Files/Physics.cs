@@ -11,7 +11,7 @@ public class PhysicsExplosionForce : MonoBehaviour
 	public static void AddExplosionForce(Rigidbody2D body, float explosionForce ,Vector3 explosionPosition, float explosionRadius)
 	{
 		var dir = (body.transform.position - explosionPosition);
-		float wearoff = 1 - (dir.magnitude/explosionRadius);
+		float wearoff = Mathf.Clamp(1 - (dir.magnitude/explosionRadius), 0, 1);
 		body.AddForce (dir.normalized * explosionForce*wearoff);
 	}
 

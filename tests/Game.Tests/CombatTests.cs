@@ -158,6 +158,10 @@ public class CombatTests : Scene {
 	public void BlastsPushThePlayerAwayUpToTwentyAndThrowGibs () {
 		Example.Start();
 		Rigidbody2D body = PlayerController.Instance().rigidbody2D;
+		Host.Build(() => Make("farBlast", 0, -10).AddComponent<PhysicsExplosionForce>());
+		Host.Frame();
+		Assert.Equal(0, body.velocity.y, 0.001);
+
 		Host.Build(() => Make("blast", 0, -1).AddComponent<PhysicsExplosionForce>());
 		Host.Frame();
 		Assert.Equal(0, body.velocity.x, 0.001);
