@@ -17,7 +17,7 @@ public class AIController : MonoBehaviour {
 	public void DoDamage (float damage, Vector2 hitPoint) {
 
 		//hitPoint
-		Transform hit = Instantiate(hitFX, new Vector3(hitPoint.x, hitPoint.y, 0), Quaternion.identity) as Transform;
+		Instantiate(hitFX, new Vector3(hitPoint.x, hitPoint.y, 0), Quaternion.identity);
 
 		health -= damage;
 
@@ -25,7 +25,7 @@ public class AIController : MonoBehaviour {
 
 			foreach (Transform go in goreTransforms) {
 
-				Transform g = Instantiate(go, transform.position, Quaternion.identity) as Transform;
+				Instantiate(go, transform.position, Quaternion.identity);
 
 				if (Random.Range(0, 5) == 2) {
 

@@ -14,7 +14,7 @@ public class InventoryPickupBlood : MonoBehaviour
 		//give blood to player
 		PlayerController.Instance().AddBlood(rewardBlood);
 		//spawn fx
-		Transform fx = Instantiate(rewardFX,transform.position,Quaternion.identity) as Transform;
+		Instantiate(rewardFX,transform.position,Quaternion.identity);
 		//spawn gib and eat animation
 		if(gibToSpawnAtMouth)
 			PlayerController.Instance().EatGib(gibToSpawnAtMouth);
@@ -34,7 +34,7 @@ public class InventoryRefillAmmo : MonoBehaviour
 		//restock player's ammo
 		PlayerController.Instance().RestockAmmo();
 		//spawn fx
-		Transform fx = Instantiate(rewardFX,transform.position,Quaternion.identity) as Transform;
+		Instantiate(rewardFX,transform.position,Quaternion.identity);
 		//destroy pickup
 		Destroy(gameObject);
 	}

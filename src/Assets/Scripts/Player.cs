@@ -341,7 +341,7 @@ public class PlayerController : MonoBehaviour
 			foreach(Transform tr in deathGore)
 			{
 				//enable gore fx
-				Transform throw1 = Instantiate(tr,transform.position,Quaternion.identity) as Transform;
+				Instantiate(tr,transform.position,Quaternion.identity);
 			}
 			
 			//flash red for a few seconds

@@ -61,7 +61,7 @@ public class UnlockController : MonoBehaviour
 					string slot = FindEmptyWeaponSlot(wc);
 					if(!string.IsNullOrEmpty(slot))
 					{
-						UnityEngine.Debug.Log(slot+" is the found slot");
+						Debug.Log(slot+" is the found slot");
 						PlayerPrefs.SetInt(slot,wc.weaponIndex);
 					}
 				}

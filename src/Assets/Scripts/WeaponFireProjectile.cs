@@ -48,7 +48,7 @@ public class WeaponFireProjectile : MonoBehaviour
 		}
 
 
-			Transform proj = Instantiate(projectile, spawnSpot.position, spawnSpot.rotation) as Transform;			
+			Instantiate(projectile, spawnSpot.position, spawnSpot.rotation);			
 				
 				
 

@@ -8,7 +8,7 @@ public class WeaponRocket : MonoBehaviour {
 	void OnCollisionEnter2D(Collision2D col)
 	{
 		if (col.transform.tag != "Player") {
-						Transform explosion = Instantiate (spawnExplosion, transform.position, Quaternion.identity) as Transform;
+						Instantiate (spawnExplosion, transform.position, Quaternion.identity);
 
 						foreach (MonoBehaviour scr in triggerOnExplosion) {
 				scr.StartCoroutine ("Trigger");

@@ -6,6 +6,6 @@ public class CommonInstance : MonoBehaviour {
 
 	public void Trigger () {
 
-		Transform t = Instantiate(instance, transform.position, Quaternion.identity) as Transform;
+		Instantiate(instance, transform.position, Quaternion.identity);
 	}
 }

@@ -25,7 +25,7 @@ public class EnvironmentHit : MonoBehaviour {
 
 		if (hitFX != null) {
 			//hitPoint
-			Transform hit = Instantiate(hitFX, new Vector3(hitPoint.x, hitPoint.y, 0), Quaternion.identity) as Transform;
+			Instantiate(hitFX, new Vector3(hitPoint.x, hitPoint.y, 0), Quaternion.identity);
 		}
 
 		if (environmentHealth > 0) {
@@ -36,7 +36,7 @@ public class EnvironmentHit : MonoBehaviour {
 
 				foreach (Transform go in spawnOnDeath) {
 
-					Transform g = Instantiate(go, transform.position, Quaternion.identity) as Transform;
+					Instantiate(go, transform.position, Quaternion.identity);
 
 				}
 
