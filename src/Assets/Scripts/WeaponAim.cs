@@ -16,10 +16,8 @@ public class WeaponAim : MonoBehaviour {
 	void Update () {
 
 		if (PlayerController.Instance().playerActive) {
-						float rotHi = rotLow;
-						float rotLo = rotHigh;
-						if (PlayerAimVector.Instance ().transform.localEulerAngles.z > rotHi) {
-								if (PlayerAimVector.Instance ().transform.localEulerAngles.z < rotLo) {
+						if (PlayerAimVector.Instance ().transform.localEulerAngles.z > rotLow) {
+								if (PlayerAimVector.Instance ().transform.localEulerAngles.z < rotHigh) {
 										transform.localEulerAngles = PlayerAimVector.Instance ().transform.localEulerAngles;
 										fire.CheckFire ();
 								} else {
