@@ -23,9 +23,9 @@ public class AIController : MonoBehaviour {
 
 		if (health < 0) {
 
-			foreach (Transform go in goreTransforms) {
+			foreach (Transform gore in goreTransforms) {
 
-				Instantiate(go, transform.position, Quaternion.identity);
+				Instantiate(gore, transform.position, Quaternion.identity);
 
 				if (Random.Range(0, 5) == 2) {
 

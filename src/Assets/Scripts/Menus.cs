@@ -27,14 +27,14 @@ public class MenuClickTrigger : MonoBehaviour
 	public bool isWeaponButton;
 	public bool canUseIfTutorialActive;
 	
-	AttachmentController hasAttachmentController;
+	AttachmentController attachmentController;
 	
 	bool allow = true;
 	
 	
 	void Start()
 	{
-		hasAttachmentController = GameObject.FindObjectOfType(typeof(AttachmentController)) as AttachmentController;
+		attachmentController = GameObject.FindObjectOfType(typeof(AttachmentController)) as AttachmentController;
 	}
 	
 	IEnumerator DelayReuse()
@@ -50,7 +50,7 @@ public class MenuClickTrigger : MonoBehaviour
 		{
 			if(canUseIfTutorialActive||GameObject.FindGameObjectsWithTag("TutorialPrompt").Length == 0)
 			{
-				if(!hasAttachmentController || hasAttachmentController.currentPickup == null || isWeaponButton)
+				if(!attachmentController || attachmentController.currentPickup == null || isWeaponButton)
 				{
 					foreach(MonoBehaviour mb in trigger)
 					{
@@ -127,8 +127,8 @@ public class MenuPickedUpWeapon : MonoBehaviour
 {
 	void Update () 
 	{
-		Ray rey = Camera.main.ScreenPointToRay(Input.mousePosition);
-        transform.position = new Vector3(rey.origin.x,rey.origin.y,-7);
+		Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
+        transform.position = new Vector3(ray.origin.x,ray.origin.y,-7);
 		if(Input.GetMouseButtonDown(1))
 		{
 			AttachmentController.Instance().ForceDrop();

@@ -218,8 +218,8 @@ public class PlayerController : MonoBehaviour
 	public void EatGib(Transform gib)
 	{
 		GetComponent<AudioPlayRandom>().StartCoroutine("Trigger"); 
-		Transform spr = Instantiate(gib,eatGibVector.position,Quaternion.identity) as Transform;
-		spr.parent = eatGibVector;
+		Transform eatenGib = Instantiate(gib,eatGibVector.position,Quaternion.identity) as Transform;
+		eatenGib.parent = eatGibVector;
 	}
 
 
@@ -295,10 +295,10 @@ public class PlayerController : MonoBehaviour
 	public void RestockAmmo()
 	{
 		//restock all weapon to the max
-		WeaponController[] wc = GameObject.FindObjectsOfType(typeof(WeaponController)) as WeaponController[];
-		foreach(WeaponController wc2 in wc)
+		WeaponController[] weapons = GameObject.FindObjectsOfType(typeof(WeaponController)) as WeaponController[];
+		foreach(WeaponController weapon in weapons)
 		{
-			wc2.ammo = wc2.startAmmo;
+			weapon.ammo = weapon.startAmmo;
 		}
 	}
 	
@@ -348,10 +348,10 @@ public class PlayerController : MonoBehaviour
 			StartCoroutine(FlashRed());
 			
 			//cleanup all tracer effects after someone is dead to help with numbers that may be causing max effect count exceeded
-			GameObject[] go2 = GameObject.FindGameObjectsWithTag("Tracer");
-			foreach(GameObject go3 in go2)
+			GameObject[] tracers = GameObject.FindGameObjectsWithTag("Tracer");
+			foreach(GameObject tracer in tracers)
 			{
-				Destroy(go3);
+				Destroy(tracer);
 			}
 			
 		}

@@ -55,11 +55,11 @@ public class WeaponFireTracer : MonoBehaviour
 			RaycastHit2D hit = Physics2D.Raycast (new Vector2 (transform.position.x, transform.position.y), -spawnSpot.up, distance);
 			
 			if (hit) {
-				Vector2 btnPos = transform.position;
+				Vector2 origin = transform.position;
 
 				
 				
-				StartCoroutine (TracerFX (Vector2.Distance (btnPos, hit.point)));
+				StartCoroutine (TracerFX (Vector2.Distance (origin, hit.point)));
 				
 				
 				

@@ -7,18 +7,18 @@ public class EnvironmentExplode : MonoBehaviour {
 
 	public void Trigger () {
 
-		//damage all npcs nearby
-		EnvironmentHit[] npcs = FindObjectsOfType(typeof(EnvironmentHit)) as EnvironmentHit[];
+		//damage all scenery nearby
+		EnvironmentHit[] targets = FindObjectsOfType(typeof(EnvironmentHit)) as EnvironmentHit[];
 
-		foreach (EnvironmentHit npc in npcs) {
+		foreach (EnvironmentHit target in targets) {
 
 			//we wont be destructable
-			if (npc.gameObject != gameObject && npc.environmentHealth != 0 && Vector3.Distance(transform.position, npc.transform.position) < damageRadius) {
+			if (target.gameObject != gameObject && target.environmentHealth != 0 && Vector3.Distance(transform.position, target.transform.position) < damageRadius) {
 
-				if (!npc.destroyOnRadiusDamage)
-					npc.Hit(npc.transform.position, explosionDamage);
+				if (!target.destroyOnRadiusDamage)
+					target.Hit(target.transform.position, explosionDamage);
 				else
-					Destroy(npc.gameObject);
+					Destroy(target.gameObject);
 			}
 		}
 

@@ -34,9 +34,9 @@ public class EnvironmentHit : MonoBehaviour {
 
 			if (currentEnvironmentHealth < 0) {
 
-				foreach (Transform go in spawnOnDeath) {
+				foreach (Transform spawn in spawnOnDeath) {
 
-					Instantiate(go, transform.position, Quaternion.identity);
+					Instantiate(spawn, transform.position, Quaternion.identity);
 
 				}
 
